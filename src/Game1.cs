@@ -245,6 +245,7 @@ namespace CyberTanks
             PhoneApplicationService.Current.ApplicationIdleDetectionMode = IdleDetectionMode.Disabled;
             Activated += new EventHandler<EventArgs>(Game1_Activated);
             Deactivated += new EventHandler<EventArgs>(Game1_Deactivated);
+            Exiting += Game1_Closing;
             // 333333 ticks is 1/30 s, so game logic runs at 30 updates per second. All per-frame
             // speeds and timers assume this rate.
             TargetElapsedTime = TimeSpan.FromTicks(333333);
@@ -469,8 +470,8 @@ namespace CyberTanks
             playerrot = new Vector3(0);
             playerspeed = 0;
             shownag = false;
-            // A saved score carries over into the next setupGame call. tempscore is never cleared,
-            // so a "new game" after a resume starts from that saved score.
+            // A saved score carries over into the setupGame call after a fast resume only: it is
+            // cleared with the other restored values once they are applied.
             if (tempscore > 0)
             {
                 score = tempscore;
@@ -521,7 +522,8 @@ namespace CyberTanks
                     tankhit = true;
                 }
                 tankrot = temptankrot;
-    
+                tempscore = 0;
+                restored = false;
             }else
             playerlives = 3;
         }
@@ -577,8 +579,7 @@ namespace CyberTanks
         private void setupMissile()
         {
             Random rndgen = new Random();
-            // Next(3) returns only 0–2, so case 3 is never chosen by this call.
-            int where = rndgen.Next(3);
+            int where = rndgen.Next(4);
             switch (where)
             {
                 case 0: missilpos = new Vector3(1000f, 10f, 1000f);
@@ -943,7 +944,7 @@ namespace CyberTanks
                 crash.Play(volume, 0f, 0f);
             }
             UpdatePosition(ref playerpos, playerrot, playerspeed);
-            if (bb.Intersects(tbulletbox))
+            if (tankfired && bb.Intersects(tbulletbox))
             {
                 explode.Play(volume, 0.0f, 0.0f);
                 playershot = true;
@@ -977,7 +978,7 @@ namespace CyberTanks
                 rightpos = 0;
                 gridcolor = Color.Green;
                 // Game over saves the high score only in memory here. It is written to disk on
-                // deactivation.
+                // deactivation and on exit.
                 if (playerlives < 1)
                 {
                     mode = 0;
@@ -1176,7 +1177,7 @@ namespace CyberTanks
                     ttbulletpos.Y = 1000;
                 }
                 // The box is recomputed only while a shell is flying. The last box stays in place
-                // after that, but the shell is parked out of reach.
+                // after that, so updatePlayer checks it only while a shell is flying.
                 tbulletbox = generateBBox(ttbulletpos, 1);
                 for(int i = 0;i < numCubes;i++)
                 {
@@ -1383,8 +1384,7 @@ namespace CyberTanks
                 TouchLocation touch = touchcoll[0];
                 touchRec = new Rectangle((int)touch.Position.X - 1, (int)touchcoll[0].Position.Y - 1, 2, 2);
                 // New game and resume are not gated by menuchange, so they act on every frame the
-                // finger stays on the button. The resume hit area is active even when the resume
-                // button is not drawn.
+                // finger stays on the button.
                 if (touchRec.Intersects(newbutt))
                 {
                     buttonclick.Play(volume, 0.0f, 0.0f);
@@ -1401,7 +1401,7 @@ namespace CyberTanks
                     menuchange = false;
                 }
 
-                if ((touchRec.Intersects(unpause)))
+                if ((newGame == false) && (touchRec.Intersects(unpause)))
                 {
                     buttonclick.Play(volume, 0.0f, 0.0f);
                     mode = 1;
@@ -1660,9 +1660,9 @@ namespace CyberTanks
                         drawSliders();
                         spriteBatch.DrawString(gameFont, "score " + score, new Vector2(200, 20), Color.Green);
                         spriteBatch.DrawString(gameFont, " lives " + playerlives, new Vector2(500, 20), Color.Green);
-                        // The nag text appears only with shownag set and a score over 4000.
-                        // shownag itself turns on above 12000 in trial mode, once a kill is made.
-                        if ((shownag == true) && (score > 4000))
+                        // The nag text appears only with shownag set and a score over 12000, where
+                        // a trial game stops scoring.
+                        if ((shownag == true) && (score > 12000))
                         {
                             spriteBatch.DrawString(gameFont, "buy game to keep scoring", new Vector2(220, 200), Color.Yellow);
                         }
