@@ -17,11 +17,18 @@ namespace CyberTanks
         }
 
         /// <summary>
-        /// Escape on the window is the phone's Back key, one update a press (see stubs/GamePad.cs).
+        /// Escape on the window is the phone's Back key, one update a press (see stubs/GamePad.cs);
+        /// the key's repeats while it is held are no new presses.
         /// </summary>
         internal static void JoinBackKey(Game1 game)
         {
-            game.Window.KeyDown += (sender, e) => { if (e.Key == Keys.Escape) GamePad.PressBack(); };
+            bool held = false;
+            game.Window.KeyDown += (sender, e) =>
+            {
+                if (e.Key == Keys.Escape && !held) GamePad.PressBack();
+                held |= e.Key == Keys.Escape;
+            };
+            game.Window.KeyUp += (sender, e) => { if (e.Key == Keys.Escape) held = false; };
             game.Components.Add(new GamePad.BackKeyRelease(game));
         }
     }

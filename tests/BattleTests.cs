@@ -149,6 +149,7 @@ namespace CyberTanks.Tests
         [Fact]
         public void TheLastLifeEndsTheGameOnTheMenuAndRaisesTheHighScore()
         {
+            MenuTests.WriteHighScore(0);
             var play = new Play();
             play.NewGame();
             play.Set("score", 5000);
