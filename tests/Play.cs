@@ -34,9 +34,10 @@ namespace CyberTanks.Tests
             // RunOneFrame skips the window's events, which Run reads first each frame: the mouse
             // button is seen only on a window that had them.
             object platform = typeof(Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game);
+            MethodInfo readEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic);
             for (int i = 0; i < count; i++)
             {
-                platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(platform, null);
+                readEvents.Invoke(platform, null);
                 Game.RunOneFrame();
             }
         }
