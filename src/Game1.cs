@@ -1048,8 +1048,8 @@ namespace CyberTanks
                 }
             }
             // The bullet is checked against the tank's smaller 5-unit box, not its 10-unit
-            // collision box.
-            if (bbox.Intersects(tankbox))
+            // collision box, and only while the tank is not already hit and tumbling.
+            if ((tankhit == false) && bbox.Intersects(tankbox))
             {
                 tankhit = true;
                 if ((trialgame == true) && (score >12000))

@@ -97,6 +97,9 @@ namespace CyberTanks.Tests
             Assert.Equal(1000, play.Get<int>("score"));
             Assert.True(play.Get<bool>("tankhit"));
             Assert.True(play.Get<Vector3>("tankpos").Y > 9);
+            play.Tap(400, 240);
+            play.Frames(8);
+            Assert.Equal(1000, play.Get<int>("score"));
             play.Frames(45);
             Assert.False(play.Get<bool>("tankhit"));
             Assert.Equal(9f, play.Get<Vector3>("tankpos").Y);
