@@ -25,7 +25,7 @@ namespace CyberTanks
         SpriteBatch spriteBatch;
 
         //sceneObjs
-        Model refblock;
+        Model missile;
         Vector3 refpos = new Vector3(0, 10, 0);
         Vector3 refrot = new Vector3(MathHelper.ToRadians(-90), 0, 0);
         Vector3 cameraPosition = new Vector3(0.0f, 100.0f, 200.0f);// Stores world position of the camera.
@@ -396,7 +396,7 @@ namespace CyberTanks
             instructs = Content.Load<Texture2D>(@"graphics\newSplash");
             radar = Content.Load<Texture2D>(@"graphics\radar1");
             radfrust = Content.Load<Texture2D>(@"graphics\frustrum");
-            refblock = Content.Load<Model>(@"models\homer1");
+            missile = Content.Load<Model>(@"models\homer1");
             retToshow = reticle;
             tank = Content.Load<Model>(@"models\T2");
             ufo = Content.Load<Model>(@"models\saucer1");
@@ -1648,7 +1648,7 @@ namespace CyberTanks
 
                         if (missileFired == true)
                         {
-                            drawModel(refblock, missilpos, missilerot, scale);
+                            drawModel(missile, missilpos, missilerot, scale);
                         }
                         drawShots();
                         if (playersexplosion)
