@@ -427,7 +427,6 @@ namespace CyberTanks
         }
         private void setupUfo()
         {
-            Random rndgen = new Random();
             ufopos = new Vector3(-800, 30, -600);
         }
         private void setupGame()
@@ -854,7 +853,6 @@ namespace CyberTanks
         }
         private void updateUfo()
         {
-            Random rndgen = new Random();
             ufopos += ufoVect;
             // The UFO bounces within ±1200 on X and Z, moving 0.5 per frame on each axis.
             if (ufopos.X > 1200 || ufopos.X < -1200)
@@ -1431,8 +1429,7 @@ namespace CyberTanks
         private void UpdateCamera()
         {
             //Add Rotation To The Cameras Position Based On The Avatars Rotation
-            Vector3 playerheadpos = new Vector3();
-            playerheadpos = playerpos + avatarHeadOffset;
+            Vector3 playerheadpos = playerpos + avatarHeadOffset;
             cameraReference = new Vector3(0, 0, 1);
             Matrix rotationMatrix = Matrix.CreateFromYawPitchRoll(playerrot.Y,
                                                                   playerrot.X,
@@ -1788,7 +1785,6 @@ namespace CyberTanks
 
         void drawModel(Model mod, Vector3 modpos, Vector3 modrot,Vector3 scale)
         {
-            GraphicsDevice device = graphics.GraphicsDevice;
             // Absolute bone transforms are applied so that multi-part meshes stay in place. The
             // order is scale, then bone, then yaw/pitch/roll, then translation.
             Matrix[] transforms = new Matrix[mod.Bones.Count];
