@@ -226,7 +226,7 @@ namespace CyberTanks
         wireObjs[] sceneCubes = new wireObjs[numCubes];
         #endregion
 
-        #region trial verowwsion stuff
+        #region trial version stuff
 
         bool trialgame;
         bool shownag;
