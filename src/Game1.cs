@@ -559,8 +559,8 @@ namespace CyberTanks
                 // turns.
                 tankrot = new Vector3(0, rndgen.Next(3), 0);
                 colcheck = collisionCheck(ref tankpos, new Vector3(10f, 10f, 10f));
-                ContainmentType cubecontain = frusto.Contains(tankpos);
-                if(cubecontain == ContainmentType.Contains)colcheck = true;
+                ContainmentType tankcontain = frusto.Contains(tankpos);
+                if(tankcontain == ContainmentType.Contains)colcheck = true;
             }
             tankspeed = 0.2f;
             tankfired = false;
